@@ -1,0 +1,9 @@
+namespace AlneDex.ManagementConsole.Entities.EventReporting
+{
+    public enum EventTypeEnum
+    {
+        Information,
+        Warning,
+        Error
+    }
+}
