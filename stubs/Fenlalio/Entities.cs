@@ -12,7 +12,9 @@ namespace Fenlalio.CommonLibrary.Entities
     {
         internal static NpgsqlConnection Open()
         {
-            var connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["ManagementConsole"].ConnectionString);
+            // Saves keep to their own transactions, enlisted in no ambient one.
+            var settings = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["ManagementConsole"].ConnectionString) { Enlist = false };
+            var connection = new NpgsqlConnection(settings.ConnectionString);
             connection.Open();
             return connection;
         }
