@@ -3,8 +3,9 @@
 # database cluster and creates the role and database that src/App.config names. Safe to rerun.
 set -euo pipefail
 packages=()
-command -v mono >/dev/null || packages+=(mono-devel)
-ls /usr/lib/postgresql/*/bin/postgres >/dev/null 2>&1 || packages+=(postgresql)
+for package in mono-devel postgresql; do
+  dpkg -s "$package" >/dev/null 2>&1 || packages+=("$package")
+done
 if [ ${#packages[@]} -gt 0 ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${packages[@]}" >/dev/null
