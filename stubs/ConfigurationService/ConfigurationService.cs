@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using System.Transactions;
 using Fenlalio.CommonLibrary.Collections;
 using Fenlalio.CommonLibrary.Services.Contracts.Configuration;
 
@@ -36,6 +37,9 @@ namespace ConfigurationServiceStandIn
             var host = new ServiceHost(service, new Uri(baseUrl));
             host.AddServiceEndpoint(typeof(IConfigurationService), new BasicHttpBinding(), "Configuration/ConfigurationService.svc");
             host.Open();
+            // Mono's Open leaves an ambient transaction on the calling thread, which database
+            // connections opened on it later would enlist in and never commit.
+            Transaction.Current = null;
             return host;
         }
 

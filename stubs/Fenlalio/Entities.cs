@@ -12,9 +12,7 @@ namespace Fenlalio.CommonLibrary.Entities
     {
         internal static NpgsqlConnection Open()
         {
-            // Saves keep to their own transactions, enlisted in no ambient one.
-            var settings = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["ManagementConsole"].ConnectionString) { Enlist = false };
-            var connection = new NpgsqlConnection(settings.ConnectionString);
+            var connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["ManagementConsole"].ConnectionString);
             connection.Open();
             return connection;
         }
