@@ -69,9 +69,9 @@ namespace Fenlalio.CommonLibrary.Entities
             foreach (var links in properties.Where(p => p.PropertyType == typeof(CustomList<long>)))
             {
                 var linked = links.Name.Substring(0, links.Name.Length - "sIds".Length);
+                var linkSql = string.Format("INSERT INTO {0}{1} ({0}Id, {1}Id) VALUES (@owner, @linked)", table, linked);
                 foreach (var id in (CustomList<long>)links.GetValue(entity) ?? new CustomList<long>())
                 {
-                    var linkSql = string.Format("INSERT INTO {0}{1} ({0}Id, {1}Id) VALUES (@owner, @linked)", table, linked);
                     using (var command = new NpgsqlCommand(linkSql, connection))
                     {
                         command.Parameters.AddWithValue("owner", entity.Id);
