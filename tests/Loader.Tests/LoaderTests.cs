@@ -244,7 +244,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader.Tests
             });
             var ids = saved.Select(a => a.Id.ToString()).ToList();
             Assert.Equal(ids, Rows("SELECT Id FROM DeployedApplicationInfo ORDER BY Id"));
-            Assert.Equal(new[] { "BusinessLine.Web False", " True" }, Rows("SELECT coalesce(CacheInstanceApplication, '') || ' ' || IsFrontEndApplication FROM DeployedApplicationInfo ORDER BY Id").Select(r => r.Replace("false", "False").Replace("true", "True")));
+            Assert.Equal(new[] { "BusinessLine.Web false", " true" }, Rows("SELECT coalesce(CacheInstanceApplication, '') || ' ' || IsFrontEndApplication FROM DeployedApplicationInfo ORDER BY Id"));
 
             CacheInstanceLoader.CacheInstanceInManagementConsole(new CustomList<CacheInstanceCreateDataContract>
             {
