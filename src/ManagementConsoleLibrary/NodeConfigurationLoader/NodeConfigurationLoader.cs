@@ -17,7 +17,7 @@ namespace ManagementConsoleLibrary.NodeConfigurationLoader
         /// </summary>
         public static void LoadNodeConfigurations(CustomList<NodeConfigurationCreateDataContract> nodeConfigurations, string destinationsCommonServicesBaseUrl)
         {
-            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMessage = new NodeConfigurationsCreateRequestMessage(new RequestMessageInfo
                 {
@@ -35,7 +35,7 @@ namespace ManagementConsoleLibrary.NodeConfigurationLoader
 
         #region Private Fields
 
-        private static string reportService = "Configuration/ConfigurationService.svc";
+        private static string configurationServicePath = "Configuration/ConfigurationService.svc";
 
         #endregion //Private Fields
     }

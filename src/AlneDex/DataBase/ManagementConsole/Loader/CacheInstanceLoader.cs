@@ -44,7 +44,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         {
             var result = new CustomList<CacheInstanceDataContract>();
 
-            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMessage = new CacheInstancesCreateRequestMessage(new RequestMessageInfo
                 {
@@ -76,7 +76,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         {
             var result = new CustomList<CacheInstanceDataContract>();
 
-            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMessage = new CacheInstanceGetAllRequestMessage(new RequestMessageInfo
                 {
@@ -102,7 +102,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         /// </summary>
         public static void DeleteCacheInstances(CustomList<CacheInstanceDataContract> cacheInstancesToDelete, string destinationsCommonServicesBaseUrl)
         {
-            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMessage = new CacheInstancesDeleteRequestMessage(new RequestMessageInfo
                 {
@@ -123,7 +123,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         /// </summary>
         public static void DeleteAllCacheInstanceDeployedApplicationInfos(string destinationsCommonServicesBaseUrl)
         {
-            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMessage = new DeleteAllCacheInstanceDeployedApplicationInfosAllRequestMessage(new RequestMessageInfo
                 {
@@ -141,7 +141,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         /// </summary>
         public static void UpdateCacheInstances(CustomList<CacheInstanceDataContract> cacheInstancesToUpdate, string destinationsCommonServicesBaseUrl)
         {
-            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMsg = new CacheInstancesUpdateRequestMessage(new RequestMessageInfo
                 {
@@ -162,7 +162,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         /// </summary>
         public static void CacheInstanceDeployedApplicationInfosInsert(long cacheInstanceId, CustomList<long> deployedAppInfoIds, string destinationsCommonServicesBaseUrl)
         {
-            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new System.ServiceModel.EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMsg = new CacheInstanceDeployedApplicationInfosInsertRequestMessage(new RequestMessageInfo
                 {
@@ -184,7 +184,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         /// <summary>
         /// Relative service path that every method appends to the base url it is given.
         /// </summary>
-        private static string reportService = "Configuration/ConfigurationService.svc";
+        private static string configurationServicePath = "Configuration/ConfigurationService.svc";
 
         #endregion //Private Fields
     }

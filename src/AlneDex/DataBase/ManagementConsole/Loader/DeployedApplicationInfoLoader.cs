@@ -59,7 +59,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
 
             // The base url must end with a slash, because the service path is appended to it
             // directly.
-            using (var client = new ConfigurationServiceClient(new EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMessage = new DeployedApplicationInfosCreateRequestMessage(new RequestMessageInfo
                 {
@@ -89,7 +89,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         {
             var result = new CustomList<DeployedApplicationInfoDataContract>();
 
-            using (var client = new ConfigurationServiceClient(new EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMessage = new DeployedApplicationInfoGetAllRequestMessage(new RequestMessageInfo
                 {
@@ -115,7 +115,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
         /// </summary>
         public static void DeleteDeployedApplicationInfo(CustomList<DeployedApplicationInfoDataContract> deployedApplicationsToDelete, string destinationsCommonServicesBaseUrl)
         {
-            using (var client = new ConfigurationServiceClient(new EndpointAddress(destinationsCommonServicesBaseUrl + reportService)))
+            using (var client = new ConfigurationServiceClient(new EndpointAddress(destinationsCommonServicesBaseUrl + configurationServicePath)))
             {
                 var requestMessage = new DeployedApplicationInfosDeleteRequestMessage(new RequestMessageInfo
                 {
@@ -133,7 +133,7 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
 
         #region Private Fields
 
-        private static string reportService = "Configuration/ConfigurationService.svc";
+        private static string configurationServicePath = "Configuration/ConfigurationService.svc";
 
         #endregion //Private Fields
     }
