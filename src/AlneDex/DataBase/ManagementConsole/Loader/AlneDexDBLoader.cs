@@ -398,8 +398,6 @@ namespace AlneDex.DataBase.ManagementConsole.Loader
             return caches;
         }
 
-        private static RemoteCertificateValidationCallback certificateValidationCallback;
-
         private void InitiateSSLTrust()
         {
             // This replaces the process-wide ServicePointManager callback, so it applies to every
